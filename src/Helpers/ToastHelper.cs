@@ -1,0 +1,8 @@
+namespace Movieverse;
+
+public class ToastHelper
+{
+    public static void Show(string message)
+    {
+    }
+}

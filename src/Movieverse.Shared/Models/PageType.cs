@@ -1,0 +1,35 @@
+namespace Movieverse
+{
+    public enum PageType
+    {
+        NowPlayingMoviesPage,
+        TopRatedMoviesPage,
+        PopularMoviesPage,
+        UpcomingMoviesPage,
+        SearchPage,
+        WatchlistPage,
+        SettingsPage,
+        NetflixOriginalsPage,
+        AmazonPrimeOriginalsPage,
+        TrendingMoviesPage,
+        PopularPersonsPage,
+        FavoritePeoplePage,
+        DetailsPage,
+        SeriesDetailsPage,
+        SeasonDetailsPage,
+        CastDetailsPage,
+        TestPage,
+        FullScreenImagesPage,
+        VideoPage,
+        TraktProfilePage,
+        ItemsPage,
+        HomePage,
+        SeriesPage,
+        IntroScreenView,
+        OnTheAir,
+        Trending,
+        AiringToday,
+        Popular,
+        TopRated,
+    }
+}

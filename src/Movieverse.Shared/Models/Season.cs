@@ -1,0 +1,16 @@
+using Newtonsoft.Json;
+using TMDbLib.Objects.TvShows;
+
+namespace Movieverse.Models
+{
+    public enum MediaType
+    {
+        Movie,
+        People,
+        Tv,
+        Video,
+        Season,
+        Episode,
+        Genre
+    }
+}

@@ -1,0 +1,14 @@
+using Mopups.Animations;
+using Mopups.Pages;
+
+namespace Movieverse.Pages;
+
+public partial class SignInPopup : PopupPage
+{
+	public SignInPopup(ViewModels.SettingsViewModel viewModel)
+	{
+		InitializeComponent();
+
+		BindingContext = viewModel;
+	}
+}

@@ -1,0 +1,85 @@
+using Movieverse.ViewModels;
+
+namespace Movieverse.Pages;
+
+
+public partial class DiscoverTvPage : ContentPage
+{
+	readonly DiscoverTvViewModel _viewModel;
+
+    public DiscoverTvPage(DiscoverTvViewModel viewModel)
+	{
+		InitializeComponent();
+		BindingContext = _viewModel = viewModel;
+
+        var items = Enumerable.Range(2001, 2025 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
+        var items2 = Enumerable.Range(2001, 2025 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
+        var items3 = Globals.GenreMap.Values.ToList();
+        var items4 = Globals.LanguageMap1.Values.ToList();
+        Picker1.ItemsSource = items;
+        Picker2.ItemsSource = items2;
+        Picker3.ItemsSource = items3;
+        Picker4.ItemsSource = items4;
+
+        Picker1.SelectedItem = viewModel.StartYear;
+        Picker2.SelectedItem = viewModel.EndYear;
+        Picker3.SelectedItem =  Globals.GenreMap.Where(x => x.Key == viewModel.Genre).Select(x => x.Value).FirstOrDefault();
+        Picker4.SelectedItem = Globals.LanguageMap1.Where(x => x.Key == viewModel.Language).Select(x => x.Value).FirstOrDefault();
+
+        // Event handlers
+        Picker1.SelectedIndexChanged += async (sender, args) =>
+        {
+            var picker = (Picker)sender;
+            if (picker.SelectedIndex < 0) return;
+
+            string? item = (string?)picker.Items[picker.SelectedIndex];
+            viewModel.StartYear = int.Parse(item);
+            await viewModel.PerformSearch();
+        };
+
+        Picker2.SelectedIndexChanged += async (sender, args) =>
+        {
+            var picker = (Picker)sender;
+            if (picker.SelectedIndex < 0) return;
+
+            string item = (string?)picker.Items[picker.SelectedIndex];
+            viewModel.EndYear = int.Parse(item);
+            await viewModel.PerformSearch();
+        };
+
+        Picker3.SelectedIndexChanged += async (sender, args) =>
+        {
+            var picker = (Picker)sender;
+            if (picker.SelectedIndex < 0) return;
+
+            var selectedGenre = (string?)picker.Items[picker.SelectedIndex];
+            int genreId = Globals.GenreMap.Where(kv => kv.Value == selectedGenre).Select(x => x.Key).FirstOrDefault();
+            viewModel.Genre = genreId;
+            await viewModel.PerformSearch();
+        };
+
+        Picker4.SelectedIndexChanged += async (sender, args) =>
+        {
+            var picker = (Picker)sender;
+            if (picker.SelectedIndex < 0) return;
+
+            var selectedLang = (string?)picker.Items[picker.SelectedIndex];
+            string id =  Globals.LanguageMap1.Where(kv => kv.Value == selectedLang).Select(x => x.Key).FirstOrDefault();
+            viewModel.Language = id;
+            await viewModel.PerformSearch();
+        };
+
+    }
+
+    protected override bool OnBackButtonPressed()
+    {
+        ((AppShell)Application.Current.MainPage).SwitchtoTab(0);
+        return true;
+    }
+
+    private async Task GoToMainPageAsync()
+    {
+        await Shell.Current.Navigation.PopToRootAsync(true);
+        await Shell.Current.GoToAsync("MainPage", animate: true);
+    }
+}
