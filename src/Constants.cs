@@ -293,13 +293,13 @@ public class Globals
         }
     }
 
-    public static string GetImageSource(string prefix, string imageId)
+    public static string GetImageSource(string prefix, string filePath)
     {
-        if (String.IsNullOrWhiteSpace(imageId))
+        if (String.IsNullOrWhiteSpace(filePath))
             if (prefix == Globals.TmdbImageBackdropPrefix || prefix == Globals.TmdbImagePosterPrefix)
                 return "noposter";
             else
                 return "nocast";
-        return prefix + imageId;
+        return prefix + filePath;
     }
 }

@@ -11,7 +11,7 @@ public partial class MediaDetailOptions : ContentView
 
 	#region Bindable Properties
 	public static readonly BindableProperty MediaIdProperty =
-		   BindableProperty.Create(nameof(MediaId), typeof(int), typeof(MediaDetailHeader));
+		   BindableProperty.Create(nameof(MediaId), typeof(int), typeof(MediaDetailOptions));
 
 	public int MediaId
 	{
@@ -20,7 +20,7 @@ public partial class MediaDetailOptions : ContentView
 	}
 
 	public static readonly BindableProperty TmdbRatingProperty =
-		   BindableProperty.Create(nameof(TmdbRating), typeof(string), typeof(MediaDetailHeader));
+		   BindableProperty.Create(nameof(TmdbRating), typeof(string), typeof(MediaDetailOptions));
 
 	public string TmdbRating
 	{
@@ -29,7 +29,7 @@ public partial class MediaDetailOptions : ContentView
 	}
 
 	public static readonly BindableProperty ImdbIdProperty =
-		   BindableProperty.Create(nameof(ImdbId), typeof(string), typeof(MediaDetailHeader));
+		   BindableProperty.Create(nameof(ImdbId), typeof(string), typeof(MediaDetailOptions));
 
 	public string ImdbId
 	{
@@ -38,7 +38,7 @@ public partial class MediaDetailOptions : ContentView
 	}
 
 	public static readonly BindableProperty ImdbRatingProperty =
-	BindableProperty.Create(nameof(ImdbRating), typeof(string), typeof(MediaDetailHeader));
+	BindableProperty.Create(nameof(ImdbRating), typeof(string), typeof(MediaDetailOptions));
 
 	public string ImdbRating
 	{

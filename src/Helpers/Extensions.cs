@@ -206,7 +206,7 @@ public static class Extensions
     public static async Task<SearchContainer<SearchMovie>> GetMoviesByUrl(this TMDbLib.Client.TMDbClient tmdbClient,
         HttpClient client, string url, int page)
     {
-        url += $"page={page}&with_original_language={Globals.Lang}";
+        url += $"&page={page}&with_original_language={Globals.Lang}";
         var json = await client.GetStringAsync(url);
         var movies = Newtonsoft.Json.JsonConvert.DeserializeObject<SearchContainer<SearchMovie>>(json);
 

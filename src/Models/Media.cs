@@ -5,7 +5,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Movieverse.Common;
 using Newtonsoft.Json;
 using TMDbLib.Objects.Movies;
-using TMDbLib.Objects.Popular;
 using TMDbLib.Objects.Search;
 using TMDbLib.Objects.TvShows;
 

@@ -2,9 +2,7 @@ using System.Text.Json;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Movieverse.Common;
-using TMDbLib.Objects.Find;
 using TMDbLib.Objects.Movies;
-using TMDbLib.Objects.Popular;
 using TMDbLib.Objects.Search;
 using TMDbLib.Objects.TvShows;
 

@@ -24,7 +24,7 @@ public partial class FavoritePeopleViewModel(TmdbService tmdbService, IConnectiv
     protected override async Task LoadData()
     {
         FavoritePeople.Clear();
-        var favoritePeopleList = xa.GetFavoritePersonList().ToList();
+        var favoritePeopleList = _storageService.GetFavoritePersonList().ToList();
         FavoritePeople.AddRange(favoritePeopleList, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
     }
 

@@ -28,6 +28,7 @@ public partial class HistoryViewModel : BaseViewModel
         {
             ["MoviesPage"] = MovieHistory,
             ["SeriesPage"] = TvShowHistory,
+            ["SeasonsPage"] = SeasonHistory,
             ["EpisodesPage"] = EpisodeHistory
         };
     }
@@ -49,21 +50,28 @@ public partial class HistoryViewModel : BaseViewModel
             Title = "Movies",
             Container = MovieHistory,
             Page = "MoviesPage",
-            Items = xa.GetHistorylist(MediaType.Movie).ToList()
+            Items = _storageService.GetHistorylist(MediaType.Movie).ToList()
         });
         mediaLists.Add(new MediaList
         {
             Title = "TV Shows",
             Container = TvShowHistory,
             Page = "SeriesPage",
-            Items = xa.GetHistorylist(MediaType.Tv).ToList()
+            Items = _storageService.GetHistorylist(MediaType.Tv).ToList()
+        });
+        mediaLists.Add(new MediaList
+        {
+            Title = "Seasons",
+            Container = SeasonHistory,
+            Page = "SeasonsPage",
+            Items = _storageService.GetHistorylist(MediaType.Season).ToList()
         });
         mediaLists.Add(new MediaList
         {
             Title = "Episodes",
             Container = EpisodeHistory,
             Page = "EpisodesPage",
-            Items = xa.GetHistorylist(MediaType.Episode).ToList()
+            Items = _storageService.GetHistorylist(MediaType.Episode).ToList()
         });
         return Task.CompletedTask;
     }

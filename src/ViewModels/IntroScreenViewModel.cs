@@ -34,7 +34,7 @@ public class IntroScreenViewModel(TmdbService tmdbService) : BaseViewModel
     {
         if (LocalCache.Instance.Get("welcomePageSeen") == "true")
         {
-            await Shell.Current.GoToAsync(nameof(MainPage), true);
+            await Shell.Current.GoToAsync("//" + nameof(MainPage), true);
             return;
         }
 
@@ -73,7 +73,7 @@ public class IntroScreenViewModel(TmdbService tmdbService) : BaseViewModel
     {
         if (Position >= IntroScreens.Count - 1)
         {
-            await Shell.Current.GoToAsync(nameof(MainPage));
+            await Shell.Current.GoToAsync("//" + nameof(MainPage));
             LocalCache.Instance.Set("welcomePageSeen", "true");
         }
         else

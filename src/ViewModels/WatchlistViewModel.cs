@@ -45,21 +45,28 @@ public partial class WatchlistViewModel : BaseViewModel
             Title = "Movies",
             Container = MovieWatchlist,
             Page = "MoviesPage",
-            Items = storage.GetWatchlist(MediaType.Movie).ToList()
+            Items = _storageService.GetWatchlist(MediaType.Movie).ToList()
         });
         mediaLists.Add(new()
         {
             Title = "TV Shows",
             Container = TvShowWatchlist,
             Page = "SeriesPage",
-            Items = storage.GetWatchlist(MediaType.Tv).ToList()
+            Items = _storageService.GetWatchlist(MediaType.Tv).ToList()
+        });
+        mediaLists.Add(new()
+        {
+            Title = "Seasons",
+            Container = SeasonWatchlist,
+            Page = "SeasonsPage",
+            Items = _storageService.GetWatchlist(MediaType.Season).ToList()
         });
         mediaLists.Add(new()
         {
             Title = "Episodes",
             Container = EpisodeWatchlist,
             Page = "EpisodesPage",
-            Items = storage.GetWatchlist(MediaType.Episode).ToList()
+            Items = _storageService.GetWatchlist(MediaType.Episode).ToList()
         });
 
         return Task.CompletedTask;

@@ -15,6 +15,6 @@ public partial class CustomizePreferencesPage : ContentPage
 	{
 		LocalCache.Instance.Set("welcomePageSeen", "true");
 		await Shell.Current.Navigation.PopToRootAsync(true);
-		await Shell.Current.GoToAsync("MainPage", true);
+		await Shell.Current.GoToAsync("//MainPage", true);
 	}
 }

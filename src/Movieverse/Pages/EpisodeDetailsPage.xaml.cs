@@ -4,9 +4,6 @@ using AsyncAwaitBestPractices;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
-using Movieverse.Components;
-using Movieverse.Components.Favorites;
-using Movieverse.Extensions;
 using Movieverse.Models;
 using Movieverse.ViewModels;
 

@@ -1,6 +1,5 @@
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Layouts;
 using Microsoft.Maui.Controls.Shapes;
 using static Microsoft.Maui.Controls.Grid;
 using static Microsoft.Maui.Controls.Shapes.Path;

@@ -24,7 +24,7 @@ public partial class SeasonDetailsPage
     {
         try
         {
-            var uri = new Uri($"https://www.themoviedb.org/tv/{_viewModel.PageParams.Season.Id}/watch?locale={Globals.Reg}");
+            var uri = new Uri($"https://www.themoviedb.org/tv/{_viewModel.PageParams.SeriesId}/watch?locale={Globals.Reg}");
             Browser.Default.OpenAsync(uri, BrowserLaunchMode.SystemPreferred).SafeFireAndForget();
         }
         catch (Exception exception)

@@ -83,7 +83,7 @@ public partial class MonkeyDetailsViewModel : DetailViewModel
         {
             Title = "discover",
             Container = GenreItems,
-            Items = Media.Genres.Select(x => new WatchableVisualMedia() { Id = x.Id, Name = x.Name }).ToList(),
+            Items = Media.Genres.Select(x => new WatchableVisualMedia() { Id = x.Id, Name = x.Name, MediaType = MediaType.Genre }).ToList(),
         });
 
         mediaLists.Add(new MediaList()
@@ -126,6 +126,8 @@ public partial class MonkeyDetailsViewModel : DetailViewModel
             Items = Media.Similar.Results.ToMediaList(false),
         });
     }
+
+    protected override string ImdbId => Media.ImdbId;
 
     protected override WatchableVisualMedia CreateWatchableMedia()
     => new()

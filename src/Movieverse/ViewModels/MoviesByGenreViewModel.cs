@@ -21,12 +21,20 @@ public partial class MoviesByGenreViewModel : BaseViewModel
     [ObservableProperty]
     string _releaseYear;
 
-    public ObservableCollection<Media> MoviesByGenre { get; } = new();
+    public ObservableCollection<WatchableVisualMedia> MoviesByGenre { get; } = new();
 
     public ObservableCollection<Movieverse.Models.Genre> Genres { get; } = new();
 
-    public MoviesByGenreViewModel(IConnectivity connectivity)
+    public MoviesByGenreViewModel(TmdbService tmdbService, IConnectivity connectivity, OClient oClient, StorageService storageService)
+        : base(tmdbService, connectivity, oClient, storageService)
     {
         _connectivity = connectivity;
+    }
+
+    protected override async Task LoadData()
+    {
+        MoviesByGenre.Clear();
+        foreach (var movie in await tmdbService.GetMoviesByGenreAsync(Genre.id, _moviesByGenrePage))
+            MoviesByGenre.Add(movie);
     }
 }

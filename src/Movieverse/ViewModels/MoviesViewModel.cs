@@ -28,6 +28,7 @@ namespace Movieverse.ViewModels {
         {
             pageToDataMapping = new()
             {
+                { PageType.TrendingMoviesPage.ToString(), TrendingMovies},
                 { PageType.NowPlayingMoviesPage.ToString(), NowPlayingMovies},
                 { PageType.UpcomingMoviesPage.ToString(), UpcomingMovies},
                 { PageType.PopularMoviesPage.ToString(), PopularMovies},
@@ -76,22 +77,22 @@ namespace Movieverse.ViewModels {
                     Name = "Trailers",
                 }
             };
-            discoverList.AddRange(await xb.GetMovieGenresAsync());
+            discoverList.AddRange(await tmdbService.GetMovieGenresAsync());
 
             mediaLists.AddRange([
-            new() { Title = "Trending movies", Page = "TrendingMoviesPage", Container = TrendingMovies, Action = () => xb.GetTrendingAsync() },
+            new() { Title = "Trending movies", Page = "TrendingMoviesPage", Container = TrendingMovies, Action = () => tmdbService.GetTrendingAsync() },
             new() { Title = "discover", Container = DiscoverItems, Items = discoverList },
-            new() { Title = "Now playing movies", Page = "NowPlayingMoviesPage", Container = NowPlayingMovies, Action = () => xb.GetNowPlayingMoviesAsync(), ExtraInfo1 = reg, ExtraInfo2 = lang=="All"?"":lang},
-            new() { Title = "Upcoming movies", Page = "UpcomingMoviesPage", Container = UpcomingMovies, Action = () => xb.GetUpcomingMoviesAsync(), ExtraInfo1 = reg, ExtraInfo2 = lang=="All"?"":lang},
-            new() { Title = "Popular movies", Page = "PopularMoviesPage", Container = PopularMovies, Action = () => xb.GetPopularMoviesAsync()},
-            new() { Title = "Top rated movies", Page = "TopRatedMoviesPage", Container = TopRatedMovies, Action = () => xb.GetTopRatedMoviesAsync()},
-            new() { Title = "On The Air TV shows", Page = "OnTheAir", Container = OnTheAir, Action = () => xb.GetTvShowsOnTheAirAsync(), ExtraInfo1 = lang},
-            new() { Title = "Airing Today TV shows", Page = "AiringToday", Container = AiringToday, Action = () => xb.GetTvShowsAiringTodayAsync(), ExtraInfo1 = lang},
-            new() { Title = "Netflix originals TV shows", Page = "NetflixOriginalsPage", Container = NetflixOriginals, Action = () => xb.GetNetflixOriginalsAsync(), ExtraInfo1 = lang},
-            new() { Title = "Prime Originals TV shows", Page = "AmazonPrimeOriginalsPage", Action = () => xb.GetAmazonOriginalsAsync(), Container = AmazonPrimeOriginals, ExtraInfo1 = lang},
-            new() { Title = "Popular TV shows", Page = "Popular", Action = () => xb.GetTvShowsPopularAsync(), Container = Popular, ExtraInfo1 = lang},
-            new() { Title = "Top Rated TV shows", Page = "TopRated", Action = () => xb.GetTvShowsTopRatedAsync(), Container = TopRated},
-            new() { Title = "Popular people", Page = "PopularPersonsPage", Container = PopularPersons, Action = () => xb.GetPopularPeopleAsync()},
+            new() { Title = "Now playing movies", Page = "NowPlayingMoviesPage", Container = NowPlayingMovies, Action = () => tmdbService.GetNowPlayingMoviesAsync(), ExtraInfo1 = reg, ExtraInfo2 = lang=="All"?"":lang},
+            new() { Title = "Upcoming movies", Page = "UpcomingMoviesPage", Container = UpcomingMovies, Action = () => tmdbService.GetUpcomingMoviesAsync(), ExtraInfo1 = reg, ExtraInfo2 = lang=="All"?"":lang},
+            new() { Title = "Popular movies", Page = "PopularMoviesPage", Container = PopularMovies, Action = () => tmdbService.GetPopularMoviesAsync()},
+            new() { Title = "Top rated movies", Page = "TopRatedMoviesPage", Container = TopRatedMovies, Action = () => tmdbService.GetTopRatedMoviesAsync()},
+            new() { Title = "On The Air TV shows", Page = "OnTheAir", Container = OnTheAir, Action = () => tmdbService.GetTvShowsOnTheAirAsync(), ExtraInfo1 = lang},
+            new() { Title = "Airing Today TV shows", Page = "AiringToday", Container = AiringToday, Action = () => tmdbService.GetTvShowsAiringTodayAsync(), ExtraInfo1 = lang},
+            new() { Title = "Netflix originals TV shows", Page = "NetflixOriginalsPage", Container = NetflixOriginals, Action = () => tmdbService.GetNetflixOriginalsAsync(), ExtraInfo1 = lang},
+            new() { Title = "Prime Originals TV shows", Page = "AmazonPrimeOriginalsPage", Action = () => tmdbService.GetAmazonOriginalsAsync(), Container = AmazonPrimeOriginals, ExtraInfo1 = lang},
+            new() { Title = "Popular TV shows", Page = "Popular", Action = () => tmdbService.GetTvShowsPopularAsync(), Container = Popular, ExtraInfo1 = lang},
+            new() { Title = "Top Rated TV shows", Page = "TopRated", Action = () => tmdbService.GetTvShowsTopRatedAsync(), Container = TopRated},
+            new() { Title = "Popular people", Page = "PopularPersonsPage", Container = PopularPersons, Action = () => tmdbService.GetPopularPeopleAsync()},
             ]);
 
             var downloadTasks = mediaLists.Select(async (x) =>
@@ -119,22 +120,22 @@ namespace Movieverse.ViewModels {
                 switch (list.Page)
                 {
                     case "TrendingMoviesPage":
-                        list.Container.AddRange(await xb.GetTrendingAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        list.Container.AddRange(await tmdbService.GetTrendingAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                         break;
                     case "NowPlayingMoviesPage":
-                        list.Container.AddRange(await xb.GetNowPlayingMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        list.Container.AddRange(await tmdbService.GetNowPlayingMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                         break;
                     case "UpcomingMoviesPage":
-                        list.Container.AddRange(await xb.GetUpcomingMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        list.Container.AddRange(await tmdbService.GetUpcomingMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                         break;
                     case "PopularMoviesPage":
-                        list.Container.AddRange(await xb.GetPopularMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        list.Container.AddRange(await tmdbService.GetPopularMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                         break;
                     case "TopRatedMoviesPage":
-                        list.Container.AddRange(await xb.GetTopRatedMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        list.Container.AddRange(await tmdbService.GetTopRatedMoviesAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                         break;
                     case "PopularPersonsPage":
-                        list.Container.AddRange(await xb.GetPopularPeopleAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        list.Container.AddRange(await tmdbService.GetPopularPeopleAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                         break;
 
                     default:

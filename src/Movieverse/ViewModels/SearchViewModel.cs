@@ -55,6 +55,13 @@ namespace Movieverse.ViewModels
             SearchedPersons.Clear();
         }
 
+        protected override Task GoToDetails(WatchableVisualMedia media)
+        {
+            if (media != null)
+                StorageService.AddToSearchHistory(media);
+            return base.GoToDetails(media);
+        }
+
         [RelayCommand]
         public async Task PerformSearch(string query)
         {

@@ -43,7 +43,8 @@ public partial class SeasonDetailsViewModel : DetailViewModel
     {
         return new()
         {
-            Id = this.PageParams.SeriesId,
+            Id = this.PageParams.Season.Id.Value,
+            SeriesId = this.PageParams.SeriesId,
             SeriesName = this.PageParams.SeriesName,
             Backdrop = Globals.GetImageSource(Globals.GetImagePrefix(ImageType.Backdrop), this.PageParams.SeriesBackdrop),
             Name = this.PageParams.Season.Name,

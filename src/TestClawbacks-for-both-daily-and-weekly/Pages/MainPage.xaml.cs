@@ -8,19 +8,7 @@ using Newtonsoft.Json;
 
 namespace Movieverse.Pages;
 
-public class Language
-{
-	public string Name { get; set; }
-	public bool Selected { get; set; }
-}
-
 public class ImageQuality
-{
-	public string Name { get; set; }
-	public bool Selected { get; set; }
-}
-
-public class Country
 {
 	public string Name { get; set; }
 	public bool Selected { get; set; }

@@ -1,4 +1,3 @@
-using Mopups.Animations;
 using Mopups.Pages;
 
 namespace Movieverse.Pages;

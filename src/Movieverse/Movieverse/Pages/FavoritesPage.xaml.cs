@@ -1,4 +1,6 @@
+#if ANDROID
 using Microsoft.Maui.Platform;
+#endif
 using Movieverse.Services;
 using Movieverse.ViewModels;
 
@@ -30,10 +32,12 @@ public partial class TestPage
 		// We need to wait a very short amount of time for the xaml pane to propagate properly.
 		await Task.Delay(50);
 
+#if ANDROID
 		if (Platform.CurrentActivity?.CurrentFocus != null)
 		{
 			Platform.CurrentActivity.ShowKeyboard(Platform.CurrentActivity.CurrentFocus);
 		}
+#endif
 	}
 
 	private void SearchBar_OnTextChanged(object? sender, TextChangedEventArgs e)
@@ -57,5 +61,6 @@ public partial class TestPage
 	private void Button_OnClicked(object? sender, EventArgs e)
 	{
 		StorageService.ClearSearchHistory();
+		((SearchViewModel)BindingContext).SearchHistory.Clear();
 	}
 }

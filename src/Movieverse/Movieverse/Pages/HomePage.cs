@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Core.Extensions;
-using Movieverse.Extensions;
 using Movieverse.ViewModels;
 
 namespace Movieverse.Pages;
