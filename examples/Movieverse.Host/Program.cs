@@ -1,5 +1,5 @@
 // Plays the phone for Movieverse: starts the app as MAUI's Android head would, then reads one input line at a time
-// (a command, a tap, typing or the back button), waits until the screen's work is done and prints the screen.
+// (a command, a tap, typing, a tab or the back button), waits until the screen's work is done and prints the screen.
 using System.Collections;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -56,6 +56,10 @@ public static class Phone
                 MopupService.Instance.PopAsync().Wait();
             else if (!page.SendBackButtonPressed())
                 Shell.Current.GoToAsync("..").Wait();
+        }
+        else if (words[0] == "tab")
+        {
+            Shell.Current.GoToAsync("//" + arg).Wait();
         }
         else if (words[0] == "type")
         {
@@ -131,7 +135,7 @@ public static class Phone
 
     static string Name(object item)
     {
-        var name = Property(item, "Name") ?? Property(item, "Title") ?? item;
+        var name = Property(item, "Name") ?? Property(item, "Title") ?? Property(item, "Image") ?? item;
         return Property(item, "Value") is { } value ? $"{name}={value}" : name?.ToString();
     }
 }
