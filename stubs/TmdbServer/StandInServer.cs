@@ -1,6 +1,5 @@
-// Stand-in for the TMDB v3 web API (api.themoviedb.org/3) and the OMDb API (www.omdbapi.com): every answer is computed from
-// the embedded data.json and the request (lists, discover, search, details with append_to_response, seasons, people, videos,
-// images, providers, OMDb ratings, TMDB's 404). Any api key is accepted and ignored, as are unknown query parameters.
+// Stand-in for the TMDB v3 web API (api.themoviedb.org/3) and the OMDb API (www.omdbapi.com): every answer is computed from the
+// embedded data.json and the request. Any api key is accepted and ignored, as are unknown query parameters.
 using System.Globalization;
 using System.Text;
 using System.Text.Encodings.Web;
@@ -153,12 +152,7 @@ public static class StandInServer
     static IEnumerable<T> Sort<T>(IEnumerable<T> s, string by, Func<T, DateOnly> date) where T : Media
     {
         Func<T, IComparable> key = by.Split('.')[0] switch
-        {
-            "vote_average" => x => x.VoteAverage,
-            "vote_count" => x => x.VoteCount,
-            "primary_release_date" or "release_date" or "first_air_date" => x => date(x),
-            _ => x => x.Popularity,
-        };
+        { "vote_average" => x => x.VoteAverage, "primary_release_date" or "release_date" or "first_air_date" => x => date(x), _ => x => x.Popularity };
         return by.EndsWith(".asc") ? s.OrderBy(key) : s.OrderByDescending(key);
     }
 
@@ -193,8 +187,7 @@ public static class StandInServer
 
     static O PersonItem(Person p, bool knownFor = false, bool typed = false)
     {
-        var d = Obj(
-            "gender", p.Gender, "id", p.Id, "known_for_department", p.KnownForDepartment, "name", p.Name,
+        var d = Obj("gender", p.Gender, "id", p.Id, "known_for_department", p.KnownForDepartment, "name", p.Name,
             "original_name", p.Name, "popularity", p.Popularity, "profile_path", p.ProfilePath);
         if (knownFor) d["known_for"] = MovieCredits(p, true).Concat(TvCredits(p, true)).OrderByDescending(x => (double)x["popularity"]).Take(3).ToList();
         return Typed(d, typed, "person");
@@ -226,9 +219,8 @@ public static class StandInServer
     // ---- details and their append_to_response blocks ----
     static O MovieDetail(Movie m)
     {
-        var d = With(MovieItem(m), "genres", GenresOf(m).Select(g => new { id = g.Id, name = g.Name }), "budget", m.Budget, "revenue", m.Revenue, "runtime", m.Runtime, "imdb_id", m.ImdbId,
-            "tagline", m.Tagline, "status", m.Date <= Today ? "Released" : "Post Production", 
-            "production_companies", None);
+        var d = With(MovieItem(m), "genres", GenresOf(m).Select(g => new { id = g.Id, name = g.Name }), "budget", m.Budget, "revenue", m.Revenue,
+            "runtime", m.Runtime, "imdb_id", m.ImdbId, "tagline", m.Tagline, "status", m.Date <= Today ? "Released" : "Post Production");
         d.Remove("genre_ids");
         return d;
     }
@@ -270,9 +262,8 @@ public static class StandInServer
             "recommendations" => Page(Related(m, true), r),
             "watch/providers" => Obj("results", Providers(kind, m)),
             "external_ids" => Obj("imdb_id", m.ImdbId),
-            "release_dates" when mv != null => Obj(
-                "results", m.Providers.Keys.DefaultIfEmpty("US").Select(cc => new { iso_3166_1 = cc, release_dates =
-                new[] { new { certification = "", note = "", release_date = $"{F(mv.Date)}T00:00:00.000Z", type = 3 } } })),
+            "release_dates" when mv != null => Obj("results", m.Providers.Keys.DefaultIfEmpty("US").Select(cc => new
+                { iso_3166_1 = cc, release_dates = new[] { new { certification = "", note = "", release_date = $"{F(mv.Date)}T00:00:00.000Z", type = 3 } } })),
             _ => null,
         };
     }
@@ -280,8 +271,7 @@ public static class StandInServer
     static O SeasonSummary(Show s, int n)
     {
         var x = s.Seasons[n - 1];
-        return Obj(
-            "air_date", F(x.Start), "episode_count", x.Episodes.Count, "id", s.Id * 100 + n, "name", x.Name, "overview", x.Overview,
+        return Obj("air_date", F(x.Start), "episode_count", x.Episodes.Count, "id", s.Id * 100 + n, "name", x.Name, "overview", x.Overview,
             "poster_path", x.PosterPath, "season_number", n, "vote_average", Math.Round(x.Episodes.Select(e => e.VoteAverage).DefaultIfEmpty(0).Average(), 1));
     }
 
@@ -294,8 +284,7 @@ public static class StandInServer
 
     static O EpItem(Epi e, bool full)
     {
-        var d = Obj(
-            "air_date", F(e.Date), "episode_number", e.No, "id", e.Id, "name", e.Ep.Name, "overview", e.Ep.Overview,
+        var d = Obj("air_date", F(e.Date), "episode_number", e.No, "id", e.Id, "name", e.Ep.Name, "overview", e.Ep.Overview,
             "runtime", e.Show.EpisodeRunTime, "season_number", e.SNo, "show_id", e.Show.Id, "still_path", e.Ep.StillPath,
             "vote_average", e.Date <= Today ? e.Ep.VoteAverage : 0.0, "vote_count", e.Date <= Today ? e.Show.VoteCount / 20 : 0);
         return full ? With(d, "crew", None, "guest_stars", Cast(e.Id, e.Ep.GuestStars)) : d;
@@ -320,8 +309,7 @@ public static class StandInServer
         var mv = m as Movie; var s = m as Show; var date = mv?.Date ?? s.Date;
         var last = s?.Eps().Last().Date ?? date;
         var year = mv != null ? $"{date.Year}" : $"{date.Year}–{(last > Today ? "" : last.Year)}";
-        return J(Obj(
-            "Title", mv?.Title ?? s.Name, "Year", year, "Runtime", $"{mv?.Runtime ?? s.EpisodeRunTime} min",
+        return J(Obj("Title", mv?.Title ?? s.Name, "Year", year, "Runtime", $"{mv?.Runtime ?? s.EpisodeRunTime} min",
             "Genre", string.Join(", ", GenresOf(m).Select(g => g.Name)), "Language", EnglishName(m.OriginalLanguage),
             "imdbRating", m.ImdbRating ?? "N/A", "imdbID", m.ImdbId, "Type", mv != null ? "movie" : "series", "Response", "True"));
     }
