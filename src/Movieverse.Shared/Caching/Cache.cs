@@ -9,16 +9,13 @@ public class Cache<T>
 {
     private readonly ConcurrentDictionary<string, T> _store = new();
 
-    public Cache(CacheType type) : this(type.ToString())
+    public Cache(CacheType type)
     {
     }
 
     public Cache(string name)
     {
-        Name = name;
     }
-
-    public string Name { get; }
 
     // A null answer (not found, or a failed look-up) is not kept, so the next call asks again.
     public async Task<T> GetOrAddAsync(string key, Func<Task<T>> factory)
