@@ -1,6 +1,6 @@
 namespace Movieverse;
 
-public partial class App : Application
+public class App : Application
 {
     public App()
     {

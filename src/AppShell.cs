@@ -2,7 +2,7 @@ using Movieverse.ViewModels;
 
 namespace Movieverse;
 
-public partial class AppShell : Shell
+public class AppShell : Shell
 {
     public AppShell()
     {

@@ -101,7 +101,7 @@ public static class Phone
 
     public static void WaitIdle()
     {
-        for (int i = 0, quiet = 0; i < 600 && quiet < 4; i++)
+        for (int i = 0, quiet = 0; i < 600 && quiet < 6; i++)
         {
             Thread.Sleep(25);
             quiet = Busy(Screen?.BindingContext) ? 0 : quiet + 1;
@@ -135,7 +135,7 @@ public static class Phone
 
     static string Name(object item)
     {
-        var name = Property(item, "Name") ?? Property(item, "Title") ?? Property(item, "Image") ?? item;
+        var name = Property(item, "Name") ?? Property(item, "name") ?? Property(item, "Title") ?? Property(item, "Image") ?? item;
         return Property(item, "Value") is { } value ? $"{name}={value}" : name?.ToString();
     }
 }

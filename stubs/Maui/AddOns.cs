@@ -138,18 +138,14 @@ namespace CommunityToolkit.Maui.Core
 
 namespace CommunityToolkit.Maui.Alerts
 {
-    // Shown by writing its text to the console; its action is the user's, so it is kept, not run.
+    // Shown by writing its text to the console; its action is the user's, so it is not run.
     public class Snackbar : ISnackbar
     {
         public string Text { get; init; }
 
-        public Action Action { get; init; }
-
-        public string ActionButtonText { get; init; }
-
         public static ISnackbar Make(string message, Action action = null, string actionButtonText = "OK", TimeSpan? duration = null,
             SnackbarOptions visualOptions = null, IView anchor = null) =>
-            new Snackbar { Text = message, Action = action, ActionButtonText = actionButtonText };
+            new Snackbar { Text = message };
 
         public Task Show(CancellationToken token = default)
         {

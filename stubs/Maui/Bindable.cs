@@ -50,11 +50,10 @@ public class BindableObject : INotifyPropertyChanged
 
 public sealed class BindableProperty
 {
-    BindableProperty(string propertyName, Type returnType, Type declaringType, object defaultValue)
+    BindableProperty(string propertyName, Type returnType, object defaultValue)
     {
         PropertyName = propertyName;
         ReturnType = returnType;
-        DeclaringType = declaringType;
         DefaultValue = defaultValue ?? (returnType.IsValueType ? Activator.CreateInstance(returnType) : null);
     }
 
@@ -62,12 +61,10 @@ public sealed class BindableProperty
 
     public Type ReturnType { get; }
 
-    public Type DeclaringType { get; }
-
     public object DefaultValue { get; }
 
     public static BindableProperty Create(string propertyName, Type returnType, Type declaringType, object defaultValue = null) =>
-        new(propertyName, returnType, declaringType, defaultValue);
+        new(propertyName, returnType, defaultValue);
 
     // An int given for a double (or uint) property is stored as the property's type, as MAUI converts it.
     internal object Coerce(object value) =>
@@ -76,7 +73,7 @@ public sealed class BindableProperty
             : value;
 }
 
-public enum BindingMode { Default, TwoWay, OneWay, OneWayToSource, OneTime }
+public enum BindingMode { Default }
 
 public abstract class BindingBase { }
 
@@ -86,27 +83,17 @@ public sealed class Binding : BindingBase
     public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null,
         string stringFormat = null, object source = null)
     {
-        Path = path;
     }
-
-    public string Path { get; }
 }
 
-public enum RelativeBindingSourceMode { TemplatedParent, Self, FindAncestor, FindAncestorBindingContext }
+public enum RelativeBindingSourceMode { FindAncestorBindingContext }
 
-public sealed class RelativeBindingSource(RelativeBindingSourceMode mode, Type ancestorType = null)
+public sealed class RelativeBindingSource
 {
-    public RelativeBindingSourceMode Mode { get; } = mode;
-
-    public Type AncestorType { get; } = ancestorType;
+    public RelativeBindingSource(RelativeBindingSourceMode mode, Type ancestorType = null) { }
 }
 
-public interface IValueConverter
-{
-    object Convert(object value, Type targetType, object parameter, CultureInfo culture);
-
-    object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
-}
+public interface IValueConverter { }
 
 public static class BindableObjectExtensions
 {
@@ -125,9 +112,8 @@ public static class AppThemeExtensions
 
 public class ResourceDictionary : Dictionary<string, object> { }
 
-public sealed class Style(Type targetType)
+public sealed class Style
 {
-    public Type TargetType { get; } = targetType;
 }
 
 public class DataTemplate
@@ -139,23 +125,14 @@ public class DataTemplate
         Type = type;
     }
 
-    public DataTemplate(Func<object> loadTemplate)
-    {
-        LoadTemplate = loadTemplate;
-    }
-
-    public Func<object> LoadTemplate { get; set; }
-
     internal Type Type { get; }
 
     // A template of a type is made through the app's services, so pages with view-model parameters work.
-    public object CreateContent() => LoadTemplate != null ? LoadTemplate() : Type == null ? null : Routing.Create(Type);
+    public object CreateContent() => Type == null ? null : Routing.Create(Type);
 }
 
 public abstract class DataTemplateSelector : DataTemplate
 {
-    public DataTemplate SelectTemplate(object item, BindableObject container) => OnSelectTemplate(item, container);
-
     protected abstract DataTemplate OnSelectTemplate(object item, BindableObject container);
 }
 
@@ -166,21 +143,17 @@ public class Command : ICommand
 
     public Command(Action execute) : this(_ => execute()) { }
 
-    public Command(Action execute, Func<bool> canExecute) : this(_ => execute(), _ => canExecute()) { }
-
     public Command(Action<object> execute, Func<object, bool> canExecute = null)
     {
         this.execute = execute;
         this.canExecute = canExecute;
     }
 
-    public event EventHandler CanExecuteChanged;
+    public event EventHandler CanExecuteChanged { add { } remove { } }
 
     public bool CanExecute(object parameter) => canExecute?.Invoke(parameter) ?? true;
 
     public void Execute(object parameter) => execute(parameter);
-
-    public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
 }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -191,36 +164,26 @@ public sealed class QueryPropertyAttribute(string name, string queryId) : Attrib
     public string QueryId { get; } = queryId;
 }
 
-public class TappedEventArgs(object parameter) : EventArgs
+public class TappedEventArgs : EventArgs
 {
-    public object Parameter { get; } = parameter;
 }
 
-public class TextChangedEventArgs(string oldTextValue, string newTextValue) : EventArgs
+public class TextChangedEventArgs : EventArgs
 {
-    public string OldTextValue { get; } = oldTextValue;
-
-    public string NewTextValue { get; } = newTextValue;
 }
 
-public class FocusEventArgs(VisualElement visualElement, bool isFocused) : EventArgs
+public class FocusEventArgs : EventArgs
 {
-    public VisualElement VisualElement { get; } = visualElement;
-
-    public bool IsFocused { get; } = isFocused;
 }
 
-public class CheckedChangedEventArgs(bool value) : EventArgs
+public class CheckedChangedEventArgs : EventArgs
 {
-    public bool Value { get; } = value;
 }
 
-public sealed class NavigatedToEventArgs(Page previousPage) : EventArgs
+public sealed class NavigatedToEventArgs : EventArgs
 {
-    public Page PreviousPage { get; } = previousPage;
 }
 
-public sealed class NavigatedFromEventArgs(Page destinationPage) : EventArgs
+public sealed class NavigatedFromEventArgs : EventArgs
 {
-    public Page DestinationPage { get; } = destinationPage;
 }

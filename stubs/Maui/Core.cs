@@ -25,11 +25,11 @@ namespace Microsoft.Maui
         public GridLength(double value) : this(value, GridUnitType.Absolute) { }
     }
 
-    public enum Aspect { AspectFit, AspectFill, Fill, Center }
+    public enum Aspect { AspectFit }
 
-    public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
+    public enum LineBreakMode { WordWrap, TailTruncation }
 
-    public enum TextAlignment { Start, Center, End, Justify }
+    public enum TextAlignment { Center }
 
     public interface IView { }
 

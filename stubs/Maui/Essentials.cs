@@ -5,7 +5,7 @@ using Microsoft.Maui.Controls;
 
 namespace Microsoft.Maui.ApplicationModel
 {
-    public enum AppTheme { Unspecified, Light, Dark }
+    public enum AppTheme { Light }
 
     // There is one thread here: actions run at once.
     public static class MainThread
@@ -36,13 +36,11 @@ namespace Microsoft.Maui.ApplicationModel
         }
     }
 
-    public enum BrowserLaunchMode { SystemPreferred, External }
+    public enum BrowserLaunchMode { SystemPreferred }
 
     public interface IBrowser
     {
         Task<bool> OpenAsync(Uri uri, BrowserLaunchMode launchMode);
-
-        Task<bool> OpenAsync(string uri, BrowserLaunchMode launchMode);
     }
 
     public static class Browser
@@ -63,8 +61,6 @@ namespace Microsoft.Maui.ApplicationModel
 
     public interface ILauncher
     {
-        Task<bool> OpenAsync(Uri uri);
-
         Task<bool> OpenAsync(string uri);
     }
 
@@ -74,8 +70,6 @@ namespace Microsoft.Maui.ApplicationModel
 
         sealed class ConsoleLauncher : ILauncher
         {
-            public Task<bool> OpenAsync(Uri uri) => OpenAsync(uri.OriginalString);
-
             public Task<bool> OpenAsync(string uri)
             {
                 Console.WriteLine($"LAUNCHER: {uri}");
@@ -90,8 +84,6 @@ namespace Microsoft.Maui.ApplicationModel.DataTransfer
     public class ShareTextRequest
     {
         public string Title { get; set; }
-
-        public string Text { get; set; }
 
         public string Uri { get; set; }
     }
@@ -118,7 +110,7 @@ namespace Microsoft.Maui.ApplicationModel.DataTransfer
 
 namespace Microsoft.Maui.Networking
 {
-    public enum NetworkAccess { Unknown, None, Local, ConstrainedInternet, Internet }
+    public enum NetworkAccess { Internet }
 
     public interface IConnectivity
     {

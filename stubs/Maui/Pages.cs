@@ -63,8 +63,6 @@ sealed class ShellNavigation : INavigation
 
 public class Page : VisualElement
 {
-    public string Title { get; set; }
-
     public INavigation Navigation => ShellNavigation.Instance;
 
     public event EventHandler Appearing;
@@ -100,12 +98,11 @@ public class Page : VisualElement
 
     internal void SendDisappearing() => OnDisappearing();
 
-    internal void SendNavigatedTo(Page previousPage) => OnNavigatedTo(new NavigatedToEventArgs(previousPage));
+    internal void SendNavigatedTo() => OnNavigatedTo(new NavigatedToEventArgs());
 
-    internal void SendNavigatedFrom(Page destinationPage) => OnNavigatedFrom(new NavigatedFromEventArgs(destinationPage));
+    internal void SendNavigatedFrom() => OnNavigatedFrom(new NavigatedFromEventArgs());
 }
 
 public class ContentPage : Page
 {
-    public View Content { get; set; }
 }

@@ -38,8 +38,6 @@ public class Shell : Page
 
     public Task GoToAsync(ShellNavigationState state, bool animate) => GoToAsync(state, animate, null);
 
-    public Task GoToAsync(ShellNavigationState state, IDictionary<string, object> parameters) => GoToAsync(state, true, parameters);
-
     // "//Route": that ShellContent's tab at its root page; "Route": a registered route pushed; "..": back.
     public Task GoToAsync(ShellNavigationState state, bool animate, IDictionary<string, object> parameters)
     {
@@ -104,7 +102,7 @@ public class Shell : Page
         var old = shown;
         shown = page;
         old?.SendDisappearing();
-        old?.SendNavigatedFrom(page);
+        old?.SendNavigatedFrom();
         if (shown == page)
         {
             page.SendLoaded();
@@ -115,7 +113,7 @@ public class Shell : Page
         }
         if (shown == page)
         {
-            page.SendNavigatedTo(old);
+            page.SendNavigatedTo();
         }
     }
 
@@ -146,8 +144,6 @@ sealed class ShellElements<T>(Element owner) : Collection<T> where T : Element
 
 public class BaseShellItem : Element
 {
-    public string Title { get; set; }
-
     public string Route { get; set; }
 }
 
@@ -179,7 +175,7 @@ public class ShellItem : BaseShellItem
             item.CurrentItem = shellSection;
             return item;
         }
-        return new ShellItem { Title = shellSection.Title, Items = { shellSection } };
+        return new ShellItem { Items = { shellSection } };
     }
 
     public static implicit operator ShellItem(ShellContent shellContent) => (ShellSection)shellContent;
@@ -220,7 +216,7 @@ public class ShellSection : BaseShellItem
             section.CurrentItem = shellContent;
             return section;
         }
-        return new ShellSection { Title = shellContent.Title, Items = { shellContent } };
+        return new ShellSection { Items = { shellContent } };
     }
 }
 
@@ -236,15 +232,11 @@ public class ShellContent : BaseShellItem
 
 public class TabBar : ShellItem { }
 
-public class Tab : ShellSection { }
-
 public class ShellNavigationState(string location)
 {
     public Uri Location { get; } = new(location, UriKind.RelativeOrAbsolute);
 
     public static implicit operator ShellNavigationState(string location) => new(location);
-
-    public override string ToString() => Location.OriginalString;
 }
 
 public static class Routing

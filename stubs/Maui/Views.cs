@@ -49,7 +49,7 @@ public class VisualElement : Element
 
     public bool Focus()
     {
-        Focused?.Invoke(this, new FocusEventArgs(this, true));
+        Focused?.Invoke(this, new FocusEventArgs());
         return true;
     }
 
@@ -76,7 +76,7 @@ public readonly record struct LayoutOptions(LayoutAlignment Alignment, bool Expa
 public enum LayoutAlignment { Start, Center, End, Fill }
 
 [Flags]
-public enum FontAttributes { None = 0, Bold = 1, Italic = 2 }
+public enum FontAttributes { Bold = 1 }
 
 public interface IGestureRecognizer { }
 
@@ -188,12 +188,11 @@ public class BoxView : View { }
 
 public abstract class ImageSource : Element
 {
-    public static ImageSource FromFile(string file) => new FileImageSource { File = file };
+    public static ImageSource FromFile(string file) => new FileImageSource();
 }
 
 public sealed class FileImageSource : ImageSource
 {
-    public string File { get; set; }
 }
 
 public class Image : View
@@ -205,15 +204,9 @@ public class Image : View
 
 public class ImageButton : View
 {
-    public static readonly BindableProperty SourceProperty = BindableProperty.Create(nameof(Source), typeof(ImageSource), typeof(ImageButton));
+    public static readonly BindableProperty SourceProperty = BindableProperty.Create("Source", typeof(ImageSource), typeof(ImageButton));
     public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(ImageButton));
     public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create("CommandParameter", typeof(object), typeof(ImageButton));
-
-    public ImageSource Source { get => (ImageSource)GetValue(SourceProperty); set => SetValue(SourceProperty, value); }
-
-    public event EventHandler Clicked;
-
-    public void SendClicked() => Clicked?.Invoke(this, EventArgs.Empty);
 }
 
 public class Label : View
@@ -235,11 +228,9 @@ public class Label : View
 
 public class Button : View
 {
-    public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(Button));
+    public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(Button));
     public static readonly BindableProperty FontSizeProperty = BindableProperty.Create("FontSize", typeof(double), typeof(Button));
     public static readonly BindableProperty CornerRadiusProperty = BindableProperty.Create("CornerRadius", typeof(int), typeof(Button), -1);
-
-    public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
 
     public event EventHandler Clicked;
 
@@ -262,7 +253,7 @@ public class RadioButton : View
                 return;
             }
             isChecked = value;
-            CheckedChanged?.Invoke(this, new CheckedChangedEventArgs(value));
+            CheckedChanged?.Invoke(this, new CheckedChangedEventArgs());
         }
     }
 
@@ -282,9 +273,8 @@ public class InputView : View
             {
                 return;
             }
-            var old = text;
             text = value;
-            TextChanged?.Invoke(this, new TextChangedEventArgs(old, value));
+            TextChanged?.Invoke(this, new TextChangedEventArgs());
         }
     }
 
@@ -293,12 +283,7 @@ public class InputView : View
 
 public class Entry : InputView
 {
-    public event EventHandler Completed;
-
-    public void SendCompleted() => Completed?.Invoke(this, EventArgs.Empty);
 }
-
-public class SearchBar : InputView { }
 
 // Items are the ItemsSource items as strings; SelectedItem and SelectedIndex are kept in step.
 public class Picker : View
@@ -346,52 +331,21 @@ public class Picker : View
     public event EventHandler SelectedIndexChanged;
 }
 
-public abstract class WebViewSource
-{
-    public static implicit operator WebViewSource(string url) => new UrlWebViewSource { Url = url };
-}
-
-public sealed class UrlWebViewSource : WebViewSource
-{
-    public string Url { get; set; }
-}
-
-public class WebView : View
-{
-    public WebViewSource Source { get; set; }
-}
-
 public class TapGestureRecognizer : Element, IGestureRecognizer
 {
-    public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(TapGestureRecognizer));
-    public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(TapGestureRecognizer));
-
-    public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-
-    public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-
-    public event EventHandler<TappedEventArgs> Tapped;
-
-    // A tap on the view it is attached to: the event, then the command, as MAUI does.
-    public void SendTapped(View sender)
-    {
-        Tapped?.Invoke(sender, new TappedEventArgs(CommandParameter));
-        if (Command?.CanExecute(CommandParameter) == true)
-        {
-            Command.Execute(CommandParameter);
-        }
-    }
+    public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(TapGestureRecognizer));
+    public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create("CommandParameter", typeof(object), typeof(TapGestureRecognizer));
 }
 
 public interface IItemsLayout { }
 
 public enum ItemsLayoutOrientation { Vertical, Horizontal }
 
-public class LinearItemsLayout(ItemsLayoutOrientation orientation) : IItemsLayout
+public class LinearItemsLayout : IItemsLayout
 {
     public static readonly IItemsLayout Horizontal = new LinearItemsLayout(ItemsLayoutOrientation.Horizontal);
 
-    public ItemsLayoutOrientation Orientation { get; } = orientation;
+    public LinearItemsLayout(ItemsLayoutOrientation orientation) { }
 
     internal static LinearItemsLayout FromName(object name) =>
         new(name as string == "HorizontalList" ? ItemsLayoutOrientation.Horizontal : ItemsLayoutOrientation.Vertical);

@@ -46,10 +46,7 @@ namespace OMDbApiNet.Model
 {
     public class Item
     {
-        [JsonProperty("Title")] public string Title { get; set; }
-        [JsonProperty("Year")] public string Year { get; set; }
         [JsonProperty("imdbRating")] public string ImdbRating { get; set; }
-        [JsonProperty("imdbID")] public string ImdbId { get; set; }
         [JsonProperty("Response")] public string Response { get; set; }
         [JsonProperty("Error")] public string Error { get; set; }
     }

@@ -23,22 +23,16 @@ namespace TMDbLib.Objects.Movies
         [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("imdb_id")] public string ImdbId { get; set; }
         [JsonProperty("title")] public string Title { get; set; }
-        [JsonProperty("original_title")] public string OriginalTitle { get; set; }
         [JsonProperty("original_language")] public string OriginalLanguage { get; set; }
         [JsonProperty("overview")] public string Overview { get; set; }
         [JsonProperty("tagline")] public string Tagline { get; set; }
-        [JsonProperty("status")] public string Status { get; set; }
-        [JsonProperty("homepage")] public string Homepage { get; set; }
         [JsonProperty("release_date")] public DateTime? ReleaseDate { get; set; }
         [JsonProperty("runtime")] public int? Runtime { get; set; }
         [JsonProperty("budget")] public long Budget { get; set; }
-        [JsonProperty("revenue")] public long Revenue { get; set; }
         [JsonProperty("genres")] public List<Genre> Genres { get; set; }
         [JsonProperty("poster_path")] public string PosterPath { get; set; }
         [JsonProperty("backdrop_path")] public string BackdropPath { get; set; }
-        [JsonProperty("popularity")] public double Popularity { get; set; }
         [JsonProperty("vote_average")] public double VoteAverage { get; set; }
-        [JsonProperty("vote_count")] public int VoteCount { get; set; }
         [JsonProperty("credits")] public Credits Credits { get; set; }
         [JsonProperty("images")] public Images Images { get; set; }
         [JsonProperty("videos")] public ResultContainer<Video> Videos { get; set; }
@@ -49,19 +43,15 @@ namespace TMDbLib.Objects.Movies
 
     public class Credits
     {
-        [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("cast")] public List<Cast> Cast { get; set; }
     }
 
     public class Cast
     {
         [JsonProperty("id")] public int Id { get; set; }
-        [JsonProperty("cast_id")] public int CastId { get; set; }
-        [JsonProperty("credit_id")] public string CreditId { get; set; }
         [JsonProperty("name")] public string Name { get; set; }
         [JsonProperty("character")] public string Character { get; set; }
         [JsonProperty("profile_path")] public string ProfilePath { get; set; }
-        [JsonProperty("order")] public int Order { get; set; }
     }
 }
 
@@ -93,31 +83,20 @@ namespace TMDbLib.Objects.TvShows
     {
         [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("name")] public string Name { get; set; }
-        [JsonProperty("original_name")] public string OriginalName { get; set; }
         [JsonProperty("original_language")] public string OriginalLanguage { get; set; }
         [JsonProperty("type")] public string Type { get; set; }
-        [JsonProperty("status")] public string Status { get; set; }
         [JsonProperty("tagline")] public string Tagline { get; set; }
         [JsonProperty("overview")] public string Overview { get; set; }
-        [JsonProperty("homepage")] public string Homepage { get; set; }
         [JsonProperty("first_air_date")] public DateTime? FirstAirDate { get; set; }
-        [JsonProperty("last_air_date")] public DateTime? LastAirDate { get; set; }
-        [JsonProperty("number_of_seasons")] public int NumberOfSeasons { get; set; }
-        [JsonProperty("number_of_episodes")] public int NumberOfEpisodes { get; set; }
-        [JsonProperty("episode_run_time")] public List<int> EpisodeRunTime { get; set; }
-        [JsonProperty("genres")] public List<Genre> Genres { get; set; }
         [JsonProperty("poster_path")] public string PosterPath { get; set; }
         [JsonProperty("backdrop_path")] public string BackdropPath { get; set; }
-        [JsonProperty("popularity")] public double Popularity { get; set; }
         [JsonProperty("vote_average")] public double VoteAverage { get; set; }
-        [JsonProperty("vote_count")] public int VoteCount { get; set; }
         [JsonProperty("seasons")] public List<SearchTvSeason> Seasons { get; set; }
         [JsonProperty("credits")] public Credits Credits { get; set; }
         [JsonProperty("videos")] public ResultContainer<Video> Videos { get; set; }
         [JsonProperty("similar")] public SearchContainer<SearchTv> Similar { get; set; }
         [JsonProperty("recommendations")] public SearchContainer<SearchTv> Recommendations { get; set; }
         [JsonProperty("watch/providers")] public SingleResultContainer<Dictionary<string, WatchProviders>> WatchProviders { get; set; }
-        [JsonProperty("images")] public Images Images { get; set; }
         [JsonProperty("external_ids")] public ExternalIdsTvShow ExternalIds { get; set; }
     }
 
@@ -129,7 +108,6 @@ namespace TMDbLib.Objects.TvShows
         [JsonProperty("air_date")] public DateTime? AirDate { get; set; }
         [JsonProperty("poster_path")] public string PosterPath { get; set; }
         [JsonProperty("season_number")] public int SeasonNumber { get; set; }
-        [JsonProperty("vote_average")] public double VoteAverage { get; set; }
         [JsonProperty("episodes")] public List<TvSeasonEpisode> Episodes { get; set; }
         [JsonProperty("credits")] public Credits Credits { get; set; }
         [JsonProperty("videos")] public ResultContainer<Video> Videos { get; set; }
@@ -137,24 +115,20 @@ namespace TMDbLib.Objects.TvShows
 
     public class Credits
     {
-        [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("cast")] public List<Cast> Cast { get; set; }
     }
 
     public class Cast
     {
         [JsonProperty("id")] public int Id { get; set; }
-        [JsonProperty("credit_id")] public string CreditId { get; set; }
         [JsonProperty("name")] public string Name { get; set; }
         [JsonProperty("character")] public string Character { get; set; }
         [JsonProperty("profile_path")] public string ProfilePath { get; set; }
-        [JsonProperty("order")] public int Order { get; set; }
     }
 
-    public class ExternalIdsTvShow : ExternalIds
+    public class ExternalIdsTvShow
     {
         [JsonProperty("imdb_id")] public string ImdbId { get; set; }
-        [JsonProperty("tvdb_id")] public string TvdbId { get; set; }
     }
 }
 
@@ -173,15 +147,11 @@ namespace TMDbLib.Objects.People
     public class Person
     {
         [JsonProperty("id")] public int Id { get; set; }
-        [JsonProperty("imdb_id")] public string ImdbId { get; set; }
         [JsonProperty("name")] public string Name { get; set; }
         [JsonProperty("biography")] public string Biography { get; set; }
         [JsonProperty("birthday")] public DateTime? Birthday { get; set; }
-        [JsonProperty("deathday")] public DateTime? Deathday { get; set; }
         [JsonProperty("place_of_birth")] public string PlaceOfBirth { get; set; }
-        [JsonProperty("known_for_department")] public string KnownForDepartment { get; set; }
         [JsonProperty("profile_path")] public string ProfilePath { get; set; }
-        [JsonProperty("popularity")] public double Popularity { get; set; }
         [JsonProperty("movie_credits")] public MovieCredits MovieCredits { get; set; }
         [JsonProperty("tv_credits")] public TvCredits TvCredits { get; set; }
         [JsonProperty("images")] public ProfileImages Images { get; set; }
@@ -189,13 +159,11 @@ namespace TMDbLib.Objects.People
 
     public class MovieCredits
     {
-        [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("cast")] public List<MovieRole> Cast { get; set; }
     }
 
     public class TvCredits
     {
-        [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("cast")] public List<TvRole> Cast { get; set; }
     }
 
@@ -203,30 +171,20 @@ namespace TMDbLib.Objects.People
     {
         [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("title")] public string Title { get; set; }
-        [JsonProperty("original_title")] public string OriginalTitle { get; set; }
         [JsonProperty("poster_path")] public string PosterPath { get; set; }
-        [JsonProperty("backdrop_path")] public string BackdropPath { get; set; }
-        [JsonProperty("release_date")] public DateTime? ReleaseDate { get; set; }
         [JsonProperty("character")] public string Character { get; set; }
-        [JsonProperty("vote_average")] public double VoteAverage { get; set; }
     }
 
     public class TvRole
     {
         [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("name")] public string Name { get; set; }
-        [JsonProperty("original_name")] public string OriginalName { get; set; }
         [JsonProperty("poster_path")] public string PosterPath { get; set; }
-        [JsonProperty("backdrop_path")] public string BackdropPath { get; set; }
-        [JsonProperty("first_air_date")] public DateTime? FirstAirDate { get; set; }
         [JsonProperty("character")] public string Character { get; set; }
-        [JsonProperty("episode_count")] public int EpisodeCount { get; set; }
-        [JsonProperty("vote_average")] public double VoteAverage { get; set; }
     }
 
     public class ProfileImages
     {
-        [JsonProperty("id")] public int Id { get; set; }
         [JsonProperty("profiles")] public List<ImageData> Profiles { get; set; }
     }
 }

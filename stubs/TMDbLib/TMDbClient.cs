@@ -10,7 +10,7 @@ using TMDbLib.Objects.TvShows;
 
 namespace TMDbLib.Client;
 
-public class TMDbClient : IDisposable
+public class TMDbClient
 {
     private readonly HttpClient _http;
 
@@ -57,8 +57,6 @@ public class TMDbClient : IDisposable
         GetAsync<SearchContainer<SearchBase>>("3/search/multi",
             $"query={Uri.EscapeDataString(query ?? "")}&page={Math.Max(page, 1)}&include_adult={(includeAdult ? "true" : "false")}",
             cancellationToken);
-
-    public void Dispose() => _http.Dispose();
 
     // PascalCase flag names → TMDB's block names: MovieCredits → movie_credits, WatchProviders → watch/providers.
     private static string Append<T>(T methods) where T : struct, Enum
