@@ -5,7 +5,5 @@ global using Movieverse.Common;
 global using Movieverse.Models;
 global using Movieverse.Pages;
 global using Movieverse.Services;
-global using Sentry;
 global using TMDbLib.Objects.General;
-global using MediaType = Movieverse.Models.MediaType;
 global using Movie = TMDbLib.Objects.Movies.Movie;
