@@ -125,20 +125,31 @@ public class TvTests
         Assert.True(vm.WatchProvidersCount > 0);
     }
 
-    [Fact]
-    public void A_season_page_shows_its_year_cast_videos_and_episodes_and_an_episode_its_guest_stars()
+    static JObject OpenFirstSeason()
     {
         StartHome();
         var id = Vm<MoviesViewModel>().Popular[0].Id;
         Run("GoToDetails Popular[0]", "GoToDetails Seasons[0]");
-        var season = Get($"3/tv/{id}/season/1?append_to_response=credits,videos");
+        return Get($"3/tv/{id}/season/1?append_to_response=credits,videos");
+    }
+
+    [Fact]
+    public void A_season_page_shows_its_year_poster_cast_videos_and_episodes()
+    {
+        var season = OpenFirstSeason();
         var vm = Vm<SeasonDetailsViewModel>();
         Assert.Equal(((string)season["air_date"])[..4], vm.ReleaseYear);
         Assert.EndsWith((string)season["poster_path"], vm.Image);
         Assert.Equal(["Cast", "Videos", "Episodes"], vm.MovieListsToDisplay.Select(x => x.Title));
         Assert.Equal(season["credits"]!["cast"]!.Select(x => (string)x["name"]), vm.Casts.Select(x => x.Name));
+        Assert.Equal(season["videos"]!["results"]!.Where(x => (string)x["type"] is "Trailer" or "Teaser").Select(x => (string)x["key"]), vm.Videos.Select(x => x.IdString));
         Assert.Equal(season["episodes"]!.Select(x => (string)x["name"]), vm.Episodes.Select(x => x.ExtraInfo));
+    }
 
+    [Fact]
+    public void An_episode_page_shows_its_air_date_place_and_guest_stars()
+    {
+        var season = OpenFirstSeason();
         Run("GoToDetails Episodes[1]");
         var episode = season["episodes"]![1]!;
         var episodeVm = Vm<EpisodeDetailsViewModel>();

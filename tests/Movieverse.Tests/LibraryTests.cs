@@ -41,7 +41,9 @@ public class WatchlistTests
         Assert.Equal(("bookmark_filled_light", "history"), (season.WatchlistIconSource, season.HistoryIconSource));
         Run("Back", "GoToDetails Seasons[1]");
         Assert.Equal("bookmark", Vm<SeasonDetailsViewModel>().WatchlistIconSource);
-        Run("Back", "GoToDetails Seasons[0]", "AddToWatchlist");
+        Run("Back", "GoToDetails Seasons[0]");
+        Assert.Equal("bookmark_filled_light", Vm<SeasonDetailsViewModel>().WatchlistIconSource);
+        Run("AddToWatchlist");
         Assert.Equal("bookmark", Vm<SeasonDetailsViewModel>().WatchlistIconSource);
 
         Run("tab WatchlistPage");
