@@ -1,4 +1,4 @@
-// Stand-in for .NET MAUI's core types (Microsoft.Maui), its app host (Microsoft.Maui.Hosting).
+// Stand-in for .NET MAUI's core types (Microsoft.Maui) and its app host (Microsoft.Maui.Hosting).
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Microsoft.Maui
