@@ -16,7 +16,12 @@ public abstract partial class DetailViewModel(TmdbService tmdbService, IConnecti
 
     protected virtual string ImdbId => null;
 
-    static bool IsLightTheme => Application.Current.RequestedTheme == AppTheme.Light;
+    protected void UpdateIcons(WatchableVisualMedia media)
+    {
+        var light = Application.Current.RequestedTheme == AppTheme.Light;
+        WatchlistIconSource = _storageService.IsWatchlist(media.Id, media.MediaType) ? light ? "bookmark_filled_light" : "bookmark_filled_dark" : "bookmark";
+        HistoryIconSource = _storageService.IsHistory(media.Id, media.MediaType) ? light ? "history_filled_light" : "history_filled_dark" : "history";
+    }
 
     [RelayCommand]
     void AddToWatchlist()
@@ -27,7 +32,7 @@ public abstract partial class DetailViewModel(TmdbService tmdbService, IConnecti
         else
             _storageService.AddToWatchList(media);
 
-        WatchlistIconSource = _storageService.IsWatchlist(media.Id, media.MediaType) ? IsLightTheme ? "bookmark_filled_light" : "bookmark_filled_dark" : "bookmark";
+        UpdateIcons(media);
         Globals.WatchlistReloadRequired = true;
     }
 
@@ -40,7 +45,7 @@ public abstract partial class DetailViewModel(TmdbService tmdbService, IConnecti
         else
             _storageService.AddToHistory(media);
 
-        HistoryIconSource = _storageService.IsHistory(media.Id, media.MediaType) ? IsLightTheme ? "history_filled_light" : "history_filled_dark" : "history";
+        UpdateIcons(media);
         Globals.WatchlistReloadRequired = true;
     }
 

@@ -60,8 +60,7 @@ public partial class SeriesDetailsViewModel : DetailViewModel
         WatchProviders watchProviders = null;
         Media.WatchProviders?.Results?.TryGetValue(Globals.Reg, out watchProviders);
         WatchProvidersCount = watchProviders is null ? 0 : watchProviders.ToMediaList().DistinctBy(x => x.Name).Count();
-        WatchlistIconSource = _storageService.IsWatchlist(Media.Id, MediaType.Tv) ? Application.Current.RequestedTheme == AppTheme.Light ? "bookmark_filled_light" : "bookmark_filled_dark" : "bookmark";
-        HistoryIconSource = _storageService.IsHistory(Media.Id, MediaType.Tv) ? Application.Current.RequestedTheme == AppTheme.Light ? "history_filled_light" : "history_filled_dark" : "history";
+        UpdateIcons(CreateWatchableMedia());
 
         var seasons = Media.Seasons.ToMediaList(Media.Id, Media.BackdropPath).ToList();
         seasons.ForEach(x => x.SeriesName = Media.Name);
