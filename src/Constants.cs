@@ -42,7 +42,7 @@ public class Globals
 
     public static Dictionary<string, string> CountryMap = new()
     {
-        { "Saudi Arabia", "SB" },
+        { "Saudi Arabia", "SA" },
         { "United Kingdom", "GB" },
         { "United States", "US" },
         { "France", "FR" },
@@ -51,7 +51,7 @@ public class Globals
         { "Japan", "JP" },
         { "China", "CN" },
         { "Brazil", "BR" },
-        { "Korea", "KO" },
+        { "Korea", "KR" },
         { "Malaysia", "MY" },
         { "Nepal", "NP" },
         { "Pakistan", "PK" },
@@ -64,7 +64,7 @@ public class Globals
 
     public static Dictionary<string, string> CountryMap1 = new()
     {
-        { "SB", "Saudi Arabia" },
+        { "SA", "Saudi Arabia" },
         { "GB", "United Kingdom" },
         { "US", "United States" },
         { "FR", "France" },
@@ -73,7 +73,7 @@ public class Globals
         { "JP", "Japan" },
         { "CN", "China" },
         { "BR", "Brazil" },
-        { "KO", "Korea" },
+        { "KR", "Korea" },
         { "MY", "Malaysia" },
         { "NP", "Nepal" },
         { "PK", "Pakistan" },
@@ -296,7 +296,8 @@ public class Globals
     public static string GetImageSource(string prefix, string filePath)
     {
         if (String.IsNullOrWhiteSpace(filePath))
-            if (prefix == Globals.TmdbImageBackdropPrefix || prefix == Globals.TmdbImagePosterPrefix)
+            if (prefix == Globals.TmdbImageBackdropPrefix || prefix == Globals.TmdbImagePosterPrefix
+                || prefix == Globals.TmdbImageBackdropPrefixLow || prefix == Globals.TmdbImagePosterPrefixLow)
                 return "noposter";
             else
                 return "nocast";

@@ -29,12 +29,8 @@ namespace Movieverse.Models
     {   
         public int Id { get; set; }
         public MediaType MediaType { get; set; }
-        public string IdString;
-
-        public IdentifiableMedia()
-        {
-            IdString = Id.ToString();
-        }
+        private string idString;
+        public string IdString { get => idString ?? Id.ToString(); set => idString = value; }
     }
 
     public class VisualMedia : IdentifiableMedia

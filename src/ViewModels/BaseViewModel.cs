@@ -72,7 +72,7 @@ public partial class BaseViewModel : ObservableObject
         MovieListsToDisplay.AddRange(mediaLists);
     }
 
-    async Task ShowError(Exception exception)
+    protected async Task ShowError(Exception exception)
     {
         if (connectivity is not null && connectivity.NetworkAccess is not NetworkAccess.Internet)
         {

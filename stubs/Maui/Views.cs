@@ -335,6 +335,7 @@ public class TapGestureRecognizer : Element, IGestureRecognizer
 {
     public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(TapGestureRecognizer));
     public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create("CommandParameter", typeof(object), typeof(TapGestureRecognizer));
+    public int NumberOfTapsRequired { get; set; } = 1;
 }
 
 public interface IItemsLayout { }

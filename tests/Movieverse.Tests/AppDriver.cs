@@ -14,7 +14,7 @@ namespace Movieverse.Tests;
 public static class AppDriver
 {
     public static readonly string Url;
-    static readonly WebApplication Server;
+    static WebApplication Server;
     static readonly HttpClient Http = new();
     static string dataDir;
 
@@ -54,6 +54,21 @@ public static class AppDriver
         if (Screen is not Pages.MainPage)
             Run("Button_OnClicked", "Button_OnClicked", "Button_OnClicked");
         Assert.IsType<Pages.MainPage>(Screen);
+    }
+
+    // Runs the lines while the stand-in server is down, then starts it again on the same address.
+    public static string RunWithServerDown(params string[] lines)
+    {
+        Server.StopAsync().Wait();
+        try
+        {
+            return Run(lines);
+        }
+        finally
+        {
+            Server = StandInServer.Create(Url.TrimEnd('/'));
+            Server.StartAsync().Wait();
+        }
     }
 
     public static Page Screen => Phone.Screen;

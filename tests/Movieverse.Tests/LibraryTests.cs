@@ -63,16 +63,18 @@ public class DiscoverTests
         var movies = Vm<DiscoverMoviesViewModel>().movies;
         Assert.Equal(Discover("movie", "primary_release_date", 35, 2024, 2024, "en"), movies.Select(x => x.Name));
         Assert.NotEmpty(movies);
-        Run("type Picker1 2010", "type Picker2 2024", "type Picker3 Action", "type Picker4 Hindi");
-        Assert.Equal(Discover("movie", "primary_release_date", 28, 2010, 2024, "hi"), movies.Select(x => x.Name));
+        Run("type Picker1 2010", $"type Picker2 {Year}", "type Picker3 Action", "type Picker4 Hindi");
+        Assert.Equal(Year, Vm<DiscoverMoviesViewModel>().EndYear);
+        Assert.Equal(Discover("movie", "primary_release_date", 28, 2010, Year, "hi"), movies.Select(x => x.Name));
         Assert.NotEmpty(movies);
 
         Run("tab DiscoverTvPage");
         var shows = Vm<DiscoverTvViewModel>().movies;
         Assert.Equal(Discover("tv", "first_air_date", 35, 2024, 2024, "en", "name"), shows.Select(x => x.Name));
         Assert.NotEmpty(shows);
-        Run("type Picker1 2010", "type Picker2 2024", "type Picker3 Action", "type Picker4 English");
-        Assert.Equal(Discover("tv", "first_air_date", 28, 2010, 2024, "en", "name"), shows.Select(x => x.Name));
+        Run("type Picker1 2010", $"type Picker2 {Year}", "type Picker3 Action", "type Picker4 English");
+        Assert.Equal(Year, Vm<DiscoverTvViewModel>().EndYear);
+        Assert.Equal(Discover("tv", "first_air_date", 28, 2010, Year, "en", "name"), shows.Select(x => x.Name));
         Assert.NotEmpty(shows);
     }
 
@@ -86,6 +88,8 @@ public class DiscoverTests
         Assert.Equal(Discover("movie", "primary_release_date", 35, 2024, 2024, "fr"), vm.movies.Select(x => x.Name));
         Assert.NotEmpty(vm.movies);
     }
+
+    static readonly int Year = DateTime.Now.Year;
 
     static List<string> Discover(string kind, string date, int genre, int start, int end, string language, string name = "title") =>
         Names(Get($"3/discover/{kind}?with_genres={genre}&{date}.gte={start}-01-01&{date}.lte={end}-12-31&with_original_language={language}&sort_by=popularity.desc"), name);
@@ -130,8 +134,9 @@ public class SettingsTests
     public void A_choice_is_kept_after_a_restart()
     {
         OpenPreferences();
-        Run("ItemSelected Settings[0]", "Section_Tapped French", "Button_OnClicked");
+        Run("ItemSelected Settings[0]", "Section_Tapped French", "ItemSelected Settings[1]", "Section_Tapped Korea", "Button_OnClicked");
         Start(fresh: false);
+        Assert.Equal("KR", Globals.Reg);
         Assert.Equal(Names(Get("3/trending/movie/week?with_original_language=fr")), Vm<MoviesViewModel>().TrendingMovies.Select(x => x.Name));
         Assert.Equal("French", Globals.Language);
     }

@@ -56,6 +56,7 @@ public class HomeTests
         Assert.Equal(Names(Get("3/discover/tv?with_networks=213"), "name"), vm.NetflixOriginals.Select(x => x.Name));
         Assert.Equal(Names(Get("3/person/popular"), "name"), vm.PopularPersons.Select(x => x.Name));
         Assert.Equal(["Trailers", .. Get("3/genre/movie/list")["genres"]!.Select(x => (string)x["name"])], vm.DiscoverItems.Select(x => x.Name));
+        Assert.All(vm.TrendingMovies, x => Assert.Equal(x.Id.ToString(), x.IdString));
         var counts = vm.MovieListsToDisplay.Select(x => x.Container.Count).ToList();
         Assert.DoesNotContain(0, counts);
 
@@ -73,6 +74,20 @@ public class HomeTests
         Assert.Equal([.. Names(Get("3/movie/popular?page=1")), .. Names(Get("3/movie/popular?page=2"))], vm.PopularMovies.Select(x => x.Name));
         Assert.True(vm.PopularMovies.Count > 20);
         Assert.Equal(nowPlaying, vm.NowPlayingMovies.Count);
+
+        Run("LoadMore Popular");
+        Assert.Equal([.. Names(Get("3/tv/popular?page=1"), "name"), .. Names(Get("3/tv/popular?page=2"), "name")], vm.Popular.Select(x => x.Name));
+        Assert.True(vm.Popular.Count > 20);
+    }
+
+    [Fact]
+    public void Load_more_with_the_server_down_says_so_and_the_next_try_gets_that_page()
+    {
+        StartHome();
+        var vm = Vm<MoviesViewModel>();
+        Assert.Contains("ALERT: Something went wrong!", RunWithServerDown("LoadMore TopRatedMoviesPage"));
+        Run("LoadMore TopRatedMoviesPage");
+        Assert.Equal([.. Names(Get("3/movie/top_rated?page=1")), .. Names(Get("3/movie/top_rated?page=2"))], vm.TopRatedMovies.Select(x => x.Name));
     }
 
     [Fact]
@@ -129,15 +144,27 @@ public class SearchTests
         OpenSearch();
         Run("PerformSearch Star", "GoToDetails SearchedPersons[0]");
         var person = Vm<CastDetailsViewModel>().Person.Name;
+        Run("Back", "GoToDetails SearchedMovies[0]");
+        var movie = Vm<MonkeyDetailsViewModel>().Media.Title;
         Run("Back", "Back");
         Start(fresh: false);
         Run("SearchBar_OnFocused");
-        Assert.Equal([person], Vm<SearchViewModel>().SearchHistory.Select(x => x.Name));
+        Assert.Equal([movie, person], Vm<SearchViewModel>().SearchHistory.Select(x => x.Name));
 
         Run("Button_OnClicked");
         Assert.Empty(Vm<SearchViewModel>().SearchHistory);
         Run("back");
         Run("SearchBar_OnFocused");
         Assert.Empty(Vm<SearchViewModel>().SearchHistory);
+    }
+}
+
+public class HttpTests
+{
+    [Fact]
+    public async Task A_failed_request_gives_its_message_when_capture_is_asked()
+    {
+        Assert.Contains("404", await Http.GetAsync(Url + "3/movie/1"));
+        await Assert.ThrowsAsync<HttpRequestException>(() => Http.GetAsync(Url + "3/movie/1", captureExceptions: false));
     }
 }

@@ -11,9 +11,9 @@ public partial class DiscoverMoviesPage : ContentPage
         InitializeComponent();
         BindingContext = _viewModel = viewModel;
 
-        var years = Enumerable.Range(2001, 24).OrderByDescending(x => x).ToList();
+        var years = Enumerable.Range(2001, DateTime.Now.Year - 2000).OrderByDescending(x => x).ToList();
 
-        var years2 = Enumerable.Range(2001, 24).OrderByDescending(x => x).ToList();
+        var years2 = Enumerable.Range(2001, DateTime.Now.Year - 2000).OrderByDescending(x => x).ToList();
 
         var genres = Globals.GenreMap.Values.ToList();
 

@@ -17,7 +17,7 @@ public static class Http
     {
         string s;
         try { s = await HttpClientKludge(url); }
-        catch (AggregateException e)
+        catch (HttpRequestException e)
         {
             if (!captureExceptions) { throw; }
             s = e.InnerException == null ? e.Message : e.InnerException.Message;

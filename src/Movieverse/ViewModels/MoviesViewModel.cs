@@ -137,13 +137,33 @@ namespace Movieverse.ViewModels {
                     case "PopularPersonsPage":
                         list.Container.AddRange(await tmdbService.GetPopularPeopleAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
                         break;
+                    case "OnTheAir":
+                        list.Container.AddRange(await tmdbService.GetTvShowsOnTheAirAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        break;
+                    case "AiringToday":
+                        list.Container.AddRange(await tmdbService.GetTvShowsAiringTodayAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        break;
+                    case "NetflixOriginalsPage":
+                        list.Container.AddRange(await tmdbService.GetNetflixOriginalsAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        break;
+                    case "AmazonPrimeOriginalsPage":
+                        list.Container.AddRange(await tmdbService.GetAmazonOriginalsAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        break;
+                    case "Popular":
+                        list.Container.AddRange(await tmdbService.GetTvShowsPopularAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        break;
+                    case "TopRated":
+                        list.Container.AddRange(await tmdbService.GetTvShowsTopRatedAsync(list.PageNumber), System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+                        break;
 
                     default:
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                list.PageNumber--;
+                await ShowError(exception);
             }
             finally
             {

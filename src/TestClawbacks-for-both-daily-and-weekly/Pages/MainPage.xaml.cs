@@ -92,7 +92,7 @@ public partial class MainPage : ContentPage
 			if (task.Result)
 			{
 				// Exit the app
-				Application.Current.Quit();
+				MainThread.BeginInvokeOnMainThread(() => Application.Current.Quit());
 			}
 		});
 		return true; // Return true to prevent the default back navigation

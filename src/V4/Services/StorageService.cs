@@ -88,7 +88,7 @@ public class StorageService
 
         try
         {
-            result = Deserialize<Stack<WatchableVisualMedia>>(value: value);
+            result = new Stack<WatchableVisualMedia>(Enumerable.Reverse(Deserialize<List<WatchableVisualMedia>>(value: value)));
         }
         catch (Exception)
         {

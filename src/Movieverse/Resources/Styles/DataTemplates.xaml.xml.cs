@@ -53,7 +53,7 @@ namespace __XamlGeneratedCode__
                 detailsTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 image.GestureRecognizers.Add(detailsTap);
 
-                var showImageTap = new TapGestureRecognizer();
+                var showImageTap = new TapGestureRecognizer { NumberOfTapsRequired = 2 };
                 showImageTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("ShowImageCommand",
                     source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(BaseViewModel))));
                 showImageTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");

@@ -12,8 +12,8 @@ public partial class DiscoverTvPage : ContentPage
 		InitializeComponent();
 		BindingContext = _viewModel = viewModel;
 
-        var items = Enumerable.Range(2001, 2025 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
-        var items2 = Enumerable.Range(2001, 2025 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
+        var items = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
+        var items2 = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
         var items3 = Globals.GenreMap.Values.ToList();
         var items4 = Globals.LanguageMap1.Values.ToList();
         Picker1.ItemsSource = items;
