@@ -6,7 +6,7 @@ using Microsoft.Maui.Graphics;
 
 namespace __XamlGeneratedCode__ {
     public partial class __Type36C0D64050AFF0F6 : global::Microsoft.Maui.Controls.ResourceDictionary {
-        private sealed partial class bp {
+        private sealed partial class MovieListRowTemplateLoader {
             internal object LoadDataTemplate() {
                 var container = new VerticalStackLayout();
 

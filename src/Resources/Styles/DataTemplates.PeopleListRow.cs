@@ -2,7 +2,7 @@ namespace __XamlGeneratedCode__ {
     
     
     public partial class __Type36C0D64050AFF0F6 : global::Microsoft.Maui.Controls.ResourceDictionary {
-        private sealed partial class bq {
+        private sealed partial class PeopleListRowTemplateLoader {
             internal object LoadDataTemplate() {
                 static object FindResource(string key) =>
                     global::Microsoft.Maui.Controls.Application.Current != null && global::Microsoft.Maui.Controls.Application.Current.Resources.TryGetValue(key, out var value) ? value : null;

@@ -10,7 +10,7 @@ namespace __XamlGeneratedCode__
 
     public partial class __Type36C0D64050AFF0F6 : ResourceDictionary
     {
-        private sealed partial class bn
+        private sealed partial class PeopleListTemplateLoader
         {
             internal object LoadDataTemplate()
             {

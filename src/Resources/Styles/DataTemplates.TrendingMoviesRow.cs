@@ -7,7 +7,7 @@ namespace __XamlGeneratedCode__ {
 
     public partial class __Type36C0D64050AFF0F6 {
 
-        private sealed partial class bz {
+        private sealed partial class TrendingMoviesRowTemplateLoader {
 
             internal object LoadDataTemplate() {
                 var rootGrid = new Grid();

@@ -7,7 +7,7 @@ namespace __XamlGeneratedCode__ {
     using Movieverse.ViewModels;
 
     public partial class __Type36C0D64050AFF0F6 : global::Microsoft.Maui.Controls.ResourceDictionary {
-        private sealed partial class bv {
+        private sealed partial class VideoListRowTemplateLoader {
             internal object LoadDataTemplate() {
                 static object Resource(string key) =>
                     Application.Current != null && Application.Current.Resources.TryGetValue(key, out var value) ? value : null;
