@@ -62,7 +62,7 @@ public class Globals
         { "Australia", "AU" }
     };
 
-    public static Dictionary<string, string> CountryMap1 = new()
+    public static Dictionary<string, string> CountryNameByCode = new()
     {
         { "SA", "Saudi Arabia" },
         { "GB", "United Kingdom" },
@@ -84,7 +84,7 @@ public class Globals
         { "AU", "Australia" }
     };
 
-    public static Dictionary<string, string> LanguageMap1 = new()
+    public static Dictionary<string, string> LanguageNameByCode = new()
     {
         { "ar", "Arabic" },
         { "bn", "Bengali" },
@@ -166,7 +166,7 @@ public class Globals
                 {
                     var cultureInfo = System.Globalization.CultureInfo.CurrentUICulture;
                     var languageCode = cultureInfo.TwoLetterISOLanguageName;
-                    if (LanguageMap1.TryGetValue(languageCode, out var value))
+                    if (LanguageNameByCode.TryGetValue(languageCode, out var value))
                         language = System.Globalization.RegionInfo.CurrentRegion.EnglishName == "India"
                             ? "Hindi"
                             : value;
@@ -212,7 +212,7 @@ public class Globals
                 {
                     var regionInfo = System.Globalization.RegionInfo.CurrentRegion;
                     var regionCode = regionInfo.TwoLetterISORegionName;
-                    region = CountryMap1.TryGetValue(regionCode, out var value) ? value : "India";
+                    region = CountryNameByCode.TryGetValue(regionCode, out var value) ? value : "India";
 
                     LocalCache.Instance.Set("Region", region);
                 }

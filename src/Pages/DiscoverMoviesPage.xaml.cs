@@ -17,7 +17,7 @@ public partial class DiscoverMoviesPage : ContentPage
 
         var genres = Globals.GenreMap.Values.ToList();
 
-        var languages = Globals.LanguageMap1.Values.ToList();
+        var languages = Globals.LanguageNameByCode.Values.ToList();
 
         Picker1.ItemsSource = years;
 
@@ -35,7 +35,7 @@ public partial class DiscoverMoviesPage : ContentPage
             .Where(x => x.Key == viewModel.Genre)
             .Select(x => x.Value).FirstOrDefault();
 
-        Picker4.SelectedItem = Globals.LanguageMap1
+        Picker4.SelectedItem = Globals.LanguageNameByCode
             .Where(x => x.Key == viewModel.Language)
             .Select(x => x.Value).FirstOrDefault();
 
@@ -82,7 +82,7 @@ public partial class DiscoverMoviesPage : ContentPage
             if (picker.SelectedIndex < 0) return;
             string selectedLang = picker.Items[picker.SelectedIndex];
 
-            string id = Globals.LanguageMap1
+            string id = Globals.LanguageNameByCode
             .Where(kv => kv.Value == selectedLang)
             .Select(x => x.Key).FirstOrDefault();
 

@@ -15,7 +15,7 @@ public partial class DiscoverTvPage : ContentPage
         var items = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
         var items2 = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
         var items3 = Globals.GenreMap.Values.ToList();
-        var items4 = Globals.LanguageMap1.Values.ToList();
+        var items4 = Globals.LanguageNameByCode.Values.ToList();
         Picker1.ItemsSource = items;
         Picker2.ItemsSource = items2;
         Picker3.ItemsSource = items3;
@@ -24,7 +24,7 @@ public partial class DiscoverTvPage : ContentPage
         Picker1.SelectedItem = viewModel.StartYear;
         Picker2.SelectedItem = viewModel.EndYear;
         Picker3.SelectedItem =  Globals.GenreMap.Where(x => x.Key == viewModel.Genre).Select(x => x.Value).FirstOrDefault();
-        Picker4.SelectedItem = Globals.LanguageMap1.Where(x => x.Key == viewModel.Language).Select(x => x.Value).FirstOrDefault();
+        Picker4.SelectedItem = Globals.LanguageNameByCode.Where(x => x.Key == viewModel.Language).Select(x => x.Value).FirstOrDefault();
 
         // Event handlers
         Picker1.SelectedIndexChanged += async (sender, args) =>
@@ -64,7 +64,7 @@ public partial class DiscoverTvPage : ContentPage
             if (picker.SelectedIndex < 0) return;
 
             var selectedLang = (string?)picker.Items[picker.SelectedIndex];
-            string id =  Globals.LanguageMap1.Where(kv => kv.Value == selectedLang).Select(x => x.Key).FirstOrDefault();
+            string id =  Globals.LanguageNameByCode.Where(kv => kv.Value == selectedLang).Select(x => x.Key).FirstOrDefault();
             viewModel.Language = id;
             await viewModel.PerformSearch();
         };
