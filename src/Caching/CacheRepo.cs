@@ -84,7 +84,7 @@ namespace Movieverse.Caching
             return new Cache<MovieDetailPageMedia>("MovieDetailsData");
         });
 
-        static readonly Lazy<Cache<Movie>> movieSummaryData2 = new(() =>
+        static readonly Lazy<Cache<Movie>> movieSummaryData = new(() =>
         {
             return new Cache<Movie>("MovieSummaryData");
         });
@@ -128,7 +128,7 @@ namespace Movieverse.Caching
         public static Cache<IEnumerable<WatchableVisualMedia>> MovieVideos => movieVideos.Value;
         public static Cache<string?> MediaImdbRating => mediaImdbRating.Value;
         public static Cache<IEnumerable<WatchableVisualMedia>> SeriesVideos => seriesVideos.Value;
-        public static Cache<Movie> MovieSummary => movieSummaryData2.Value;
+        public static Cache<Movie> MovieSummary => movieSummaryData.Value;
         public static Cache<TvSeason> TvSeasonSummary => seasonSummaryData.Value;
         public static Cache<TvShow> TvShowSummary => tvShowSummaryData.Value;
         public static Cache<SeriesDetailPageMedia> SeriesSummary => seriesSummaryData.Value;

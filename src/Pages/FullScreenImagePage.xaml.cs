@@ -17,6 +17,6 @@ public partial class FullScreenImagePage : ContentPage
     protected override void OnAppearing()
     {
         base.OnAppearing();
-        vm.InitAsync1().SafeFireAndForget();
+        vm.InitAsync().SafeFireAndForget();
     }
 }

@@ -15,6 +15,6 @@ public partial class FullScreenImagesPage : ContentPage
     protected override void OnAppearing()
     {
         base.OnAppearing();
-        vm.InitAsync1().SafeFireAndForget();
+        vm.InitAsync().SafeFireAndForget();
     }
 }

@@ -34,7 +34,7 @@ public partial class FullScreenImagesViewModel : ObservableObject
     [ObservableProperty]
     Tuple<VisualMedia, string, Models.MediaType> _media;
 
-    public async Task InitAsync1()
+    public async Task InitAsync()
     {
         IEnumerable<WatchableVisualMedia> images;
         if (Media.Item3 == Models.MediaType.People)
@@ -53,7 +53,7 @@ public partial class FullScreenImagesViewModel : ObservableObject
         CastImages.AddRange(images, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
 
         ImagePath = Media.Item2;
-        var _index = this.CastImages.IndexOf(this.CastImages.FirstOrDefault(x => x.Image == Media.Item2) ?? new VisualMedia());
-        Index = _index >= 0 ? _index : 0;
+        var index = this.CastImages.IndexOf(this.CastImages.FirstOrDefault(x => x.Image == Media.Item2) ?? new VisualMedia());
+        Index = index >= 0 ? index : 0;
     }
 }
