@@ -11,21 +11,13 @@ public partial class DiscoverMoviesPage : ContentPage
         InitializeComponent();
         BindingContext = _viewModel = viewModel;
 
-        var years = Enumerable.Range(2001, DateTime.Now.Year - 2000).OrderByDescending(x => x).ToList();
+        Picker1.ItemsSource = Enumerable.Range(2001, DateTime.Now.Year - 2000).OrderByDescending(x => x).ToList();
 
-        var years2 = Enumerable.Range(2001, DateTime.Now.Year - 2000).OrderByDescending(x => x).ToList();
+        Picker2.ItemsSource = Enumerable.Range(2001, DateTime.Now.Year - 2000).OrderByDescending(x => x).ToList();
 
-        var genres = Globals.GenreMap.Values.ToList();
+        Picker3.ItemsSource = Globals.GenreMap.Values.ToList();
 
-        var languages = Globals.LanguageNameByCode.Values.ToList();
-
-        Picker1.ItemsSource = years;
-
-        Picker2.ItemsSource = years2;
-
-        Picker3.ItemsSource = genres;
-
-        Picker4.ItemsSource = languages;
+        Picker4.ItemsSource = Globals.LanguageNameByCode.Values.ToList();
 
         Picker1.SelectedItem = viewModel.StartYear;
 
@@ -54,9 +46,9 @@ public partial class DiscoverMoviesPage : ContentPage
         {
             var picker = (Picker)sender;
             if (picker.SelectedIndex < 0) return;
-            string selectedYear2 = picker.Items[picker.SelectedIndex];
+            string selectedYear = picker.Items[picker.SelectedIndex];
 
-            viewModel.EndYear = int.Parse(selectedYear2);
+            viewModel.EndYear = int.Parse(selectedYear);
             await viewModel.PerformSearch();
 
         };

@@ -12,14 +12,10 @@ public partial class DiscoverTvPage : ContentPage
 		InitializeComponent();
 		BindingContext = _viewModel = viewModel;
 
-        var items = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
-        var items2 = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).Select(x => x).OrderByDescending(x => x).ToList();
-        var items3 = Globals.GenreMap.Values.ToList();
-        var items4 = Globals.LanguageNameByCode.Values.ToList();
-        Picker1.ItemsSource = items;
-        Picker2.ItemsSource = items2;
-        Picker3.ItemsSource = items3;
-        Picker4.ItemsSource = items4;
+        Picker1.ItemsSource = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).OrderByDescending(x => x).ToList();
+        Picker2.ItemsSource = Enumerable.Range(2001, DateTime.Now.Year + 1 - 2001).OrderByDescending(x => x).ToList();
+        Picker3.ItemsSource = Globals.GenreMap.Values.ToList();
+        Picker4.ItemsSource = Globals.LanguageNameByCode.Values.ToList();
 
         Picker1.SelectedItem = viewModel.StartYear;
         Picker2.SelectedItem = viewModel.EndYear;
@@ -32,7 +28,7 @@ public partial class DiscoverTvPage : ContentPage
             var picker = (Picker)sender;
             if (picker.SelectedIndex < 0) return;
 
-            string? item = (string?)picker.Items[picker.SelectedIndex];
+            string? item = picker.Items[picker.SelectedIndex];
             viewModel.StartYear = int.Parse(item);
             await viewModel.PerformSearch();
         };
@@ -42,7 +38,7 @@ public partial class DiscoverTvPage : ContentPage
             var picker = (Picker)sender;
             if (picker.SelectedIndex < 0) return;
 
-            string item = (string?)picker.Items[picker.SelectedIndex];
+            string item = picker.Items[picker.SelectedIndex];
             viewModel.EndYear = int.Parse(item);
             await viewModel.PerformSearch();
         };
@@ -52,7 +48,7 @@ public partial class DiscoverTvPage : ContentPage
             var picker = (Picker)sender;
             if (picker.SelectedIndex < 0) return;
 
-            var selectedGenre = (string?)picker.Items[picker.SelectedIndex];
+            var selectedGenre = picker.Items[picker.SelectedIndex];
             int genreId = Globals.GenreMap.Where(kv => kv.Value == selectedGenre).Select(x => x.Key).FirstOrDefault();
             viewModel.Genre = genreId;
             await viewModel.PerformSearch();
@@ -63,7 +59,7 @@ public partial class DiscoverTvPage : ContentPage
             var picker = (Picker)sender;
             if (picker.SelectedIndex < 0) return;
 
-            var selectedLang = (string?)picker.Items[picker.SelectedIndex];
+            var selectedLang = picker.Items[picker.SelectedIndex];
             string id =  Globals.LanguageNameByCode.Where(kv => kv.Value == selectedLang).Select(x => x.Key).FirstOrDefault();
             viewModel.Language = id;
             await viewModel.PerformSearch();

@@ -26,11 +26,9 @@ public partial class DiscoverMoviesViewModel(
 
 		movies.Clear();
 
-		List<WatchableVisualMedia> movs =
+		movies.AddRange(
 			await tmdbService.DiscoverMoviesAsync(
-				Genre, StartYear, EndYear, Language);
-
-		movies.AddRange(movs);
+				Genre, StartYear, EndYear, Language));
 	}
 
 	[RelayCommand]

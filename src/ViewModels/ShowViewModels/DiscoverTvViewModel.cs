@@ -29,9 +29,7 @@ public partial class DiscoverTvViewModel(
 
 		movies.Clear();
 
-		var movs = await tmdbService.DiscoverTvShowsAsync(StartYear, EndYear, Genre, Language);
-
-		movies.AddRange(movs);
+		movies.AddRange(await tmdbService.DiscoverTvShowsAsync(StartYear, EndYear, Genre, Language));
 	}
 
 	[RelayCommand]
