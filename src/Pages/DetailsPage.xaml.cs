@@ -43,11 +43,10 @@ public partial class DetailsPage
             ActionButtonTextColor = Application.Current.RequestedTheme == AppTheme.Light ? GetResource("Primary") as Microsoft.Maui.Graphics.Color : GetResource("PrimaryDark") as Microsoft.Maui.Graphics.Color,
             CornerRadius = new CornerRadius(30)
         };
-        var text = message;
         Action action = async () => await Shell.Current.GoToAsync("WatchlistPage");
         var actionButtonText = "See List";
 
-        var snackbar = Snackbar.Make(text, action, actionButtonText, visualOptions: options);
+        var snackbar = Snackbar.Make(message, action, actionButtonText, visualOptions: options);
 
         snackbar.Show(cts.Token);
     }

@@ -66,10 +66,10 @@ public partial class MonkeyDetailsViewModel : DetailViewModel
 
     protected override async Task LoadData()
     {
-        OriginalLanguage = string.IsNullOrWhiteSpace(Media.OriginalLanguage) == true ? Media.OriginalLanguage : new CultureInfo(Media.OriginalLanguage).DisplayName;
-        ReleaseDate = Media.ReleaseDate.HasValue == true ? Media.ReleaseDate.Value.ToString("dd-MMM-yyyy") : "";
-        ReleaseYear = Media.ReleaseDate.HasValue == true ? Media.ReleaseDate.Value.Year.ToString() : "";
-        Duration = Media.Runtime.HasValue == true ? $"{Media.Runtime} min" : "";
+        OriginalLanguage = string.IsNullOrWhiteSpace(Media.OriginalLanguage) ? Media.OriginalLanguage : new CultureInfo(Media.OriginalLanguage).DisplayName;
+        ReleaseDate = Media.ReleaseDate.HasValue ? Media.ReleaseDate.Value.ToString("dd-MMM-yyyy") : "";
+        ReleaseYear = Media.ReleaseDate.HasValue ? Media.ReleaseDate.Value.Year.ToString() : "";
+        Duration = Media.Runtime.HasValue ? $"{Media.Runtime} min" : "";
         GenreText = string.Join(", ", Media.Genres.Select(x => x.Name));
         Image = Globals.GetImageSource(prefix: Globals.GetImagePrefix(ImageType.Poster), filePath: Media.PosterPath);
         Backdrop = Globals.GetImageSource(prefix: Globals.GetImagePrefix(ImageType.Backdrop), filePath: Media.BackdropPath);
