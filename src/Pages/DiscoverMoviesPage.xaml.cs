@@ -85,8 +85,7 @@ public partial class DiscoverMoviesPage : ContentPage
 
     protected override bool OnBackButtonPressed()
     {
-        var appShellInstance = (AppShell)Application.Current.MainPage;
-        appShellInstance.SwitchtoTab(0);
+        ((AppShell)Application.Current.MainPage).SwitchtoTab(0);
         return true;
     }
 
